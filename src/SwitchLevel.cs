@@ -37,6 +37,7 @@ public class SwitchLevel : MonoBehaviour
             else
             {
                 // The final exit returns to scene 0.
+                GameManager.SaveProgress(currentAct);
                 SceneManager.LoadScene(0);
             }
         }
