@@ -18,11 +18,10 @@ namespace UnityEngine
 
         public static GameObject[] Objects => objects.Where(o => o.activeInHierarchy).ToArray();
 
-        // One frame: Start, FixedUpdate, physics, Update, coroutines, then destroys and a scene load.
         public static void Frame()
         {
             time += Time.deltaTime;
-            foreach (MonoBehaviour script in Scripts().Where(s => !s.started))
+            foreach (MonoBehaviour script in Scripts(false))
             {
                 script.started = true;
                 Send(script, "Start");
@@ -43,7 +42,8 @@ namespace UnityEngine
             Input.scroll = 0;
         }
 
-        static List<MonoBehaviour> Scripts() => Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        // Update and FixedUpdate go to started scripts only.
+        static List<MonoBehaviour> Scripts(bool started = true) => Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.started == started).ToList();
 
         // Found by name, private ones too; an exception is printed and the frame goes on.
         internal static void Send(Component target, string message, params object[] args)

@@ -94,7 +94,6 @@ namespace UnityEngine
     {
         static System.Random random = new System.Random();
 
-        // The top is excluded.
         public static int Range(int min, int max) => random.Next(min, max);
     }
 

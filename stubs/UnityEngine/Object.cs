@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object obj) => obj != null && !obj.destroyed;
 
-        // Takes effect at the end of the frame, t seconds on.
         public static void Destroy(Object obj, float t = 0f) => Engine.destroys[obj] = Engine.time + t;
 
         // References into the copied tree point at the copies, all others stay.
@@ -158,20 +157,20 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
-            set { localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position); }
+            get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
+            set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
         }
 
         public Quaternion rotation
         {
-            get { return parent == null ? localRotation : parent.rotation * localRotation; }
-            set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
+            get => parent == null ? localRotation : parent.rotation * localRotation;
+            set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
         // Setting it keeps the world position and rotation.
         public Transform parent
         {
-            get { return parentTransform; }
+            get => parentTransform;
             set
             {
                 Vector3 worldPosition = position;

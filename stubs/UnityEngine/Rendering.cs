@@ -42,8 +42,8 @@ namespace UnityEngine
 
         public int positionCount
         {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, value); }
+            get => positions.Length;
+            set => Array.Resize(ref positions, value);
         }
 
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
