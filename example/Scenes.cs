@@ -112,8 +112,7 @@ public static class Scenes
         return player;
     }
 
-    // Spawnpoint at (x, 0), the pickup left of it, the exit right, a wall above and a grenade
-    // beyond the wall.
+    // Spawnpoint at (x, 0), pickup left, exit right, a wall above and a grenade beyond it.
     static GameObject Level(string name, float x, GameObject nextLevel)
     {
         GameObject level = Make(name, x, 0);

@@ -193,7 +193,7 @@ namespace UnityEngine.SceneManagement
         public static Action[] scenes;
         internal static int next = -1;
 
-        // At the end of the frame every object goes, and the host builds the scene.
-        public static void LoadScene(int sceneBuildIndex) => next = sceneBuildIndex;
+        // At the end of the frame every object goes, and the host builds the scene, if it has it.
+        public static void LoadScene(int sceneBuildIndex) => next = sceneBuildIndex < scenes.Length ? sceneBuildIndex : throw new ArgumentException("no such scene");
     }
 }

@@ -74,9 +74,9 @@ namespace UnityEngine
             {
                 return value;
             }
-            object item = Activator.CreateInstance(value.GetType());
-            CopyFields(value, item, map);
-            return item;
+            copy = Activator.CreateInstance(value.GetType());
+            CopyFields(value, copy, map);
+            return copy;
         }
     }
 
