@@ -20,6 +20,7 @@ public class EnemyFlowGranade : MonoBehaviour
     {
         target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
         rigidbody2D = GetComponent<Rigidbody2D>();
+        Physics2D.queriesStartInColliders = false;
     }
 
     private void Update()

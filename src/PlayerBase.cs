@@ -115,7 +115,7 @@ public class PlayerBase : MonoBehaviour
             healthBarTypeIndex++;
             healthbarImage.sprite = healthBarTypes[healthBarTypeIndex];
 
-            // Relies on a SwitchLevel having set the spawnpoint already.
+            // Relies on a SwitchLevel or SpawnPlayer having set the spawnpoint already.
             transform.position = currentLevelSpawnpoint.position;
         }
     }

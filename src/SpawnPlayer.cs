@@ -11,7 +11,8 @@ public class SpawnPlayer : MonoBehaviour
         // runs once.
         spawnNodes = GameObject.FindGameObjectsWithTag("Room_Node");
 
-        Instantiate(playerPrefab, spawnNodes[Random.Range(0, spawnNodes.Length)].transform.position, Quaternion.identity);
+        Transform spawnpoint = spawnNodes[Random.Range(0, spawnNodes.Length)].transform;
+        Instantiate(playerPrefab, spawnpoint.position, Quaternion.identity).GetComponent<PlayerBase>().SetCurrentLevel(spawnpoint);
 
         Destroy(this);
     }

@@ -54,6 +54,11 @@ public class JobTests
         }, Engine.Objects.Where(o => o.name.StartsWith("Room"))
             .Select(o => o.name + " " + o.transform.position.x + " " + o.transform.position.y + " " + Math.Round(o.transform.rotation.eulerAngles.z)));
         Assert.Contains(Engine.Objects, o => o.tag == "Room_Node" && Vector2.Distance(o.transform.position, Find("Player").transform.position) < 0.001f);
+        Transform player = Find("Player").transform;
+        Vector3 spawnpoint = player.position;
+        player.position = Vector2.zero;
+        Press(KeyCode.E);
+        Near(spawnpoint, player);
     }
 
     [Fact]

@@ -45,7 +45,7 @@ namespace UnityEngine
         // Update and FixedUpdate go to started scripts only.
         static List<MonoBehaviour> Scripts(bool started = true) => Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.started == started).ToList();
 
-        // Found by name, private ones too; an exception is printed and the frame goes on.
+        // Found by name, private ones too.
         internal static void Send(Component target, string message, params object[] args)
         {
             MethodInfo method = target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -135,7 +135,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        // Set by the host: pixels from the bottom left of a 1280x720 screen; the wheel's turn.
+        // Set by the host.
         public static Vector3 mousePosition;
         public static float scroll;
         static HashSet<KeyCode> held = new HashSet<KeyCode>();
@@ -193,7 +193,7 @@ namespace UnityEngine.SceneManagement
         public static Action[] scenes;
         internal static int next = -1;
 
-        // At the end of the frame every object goes, and the host builds the scene, if it has it.
+        // Takes effect at the end of the frame.
         public static void LoadScene(int sceneBuildIndex) => next = sceneBuildIndex < scenes.Length ? sceneBuildIndex : throw new ArgumentException("no such scene");
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: 2D bodies and boxes, enter messages and Linecast. No gravity, no
-// drag, and overlapping bodies are not pushed apart.
+// Stand-in for the Unity engine: 2D bodies, boxes, enter messages and Linecast.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,6 +43,7 @@ namespace UnityEngine
     {
         static HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+        public static bool queriesStartInColliders = true;
 
         public static void IgnoreLayerCollision(int layer1, int layer2)
         {
@@ -51,17 +51,17 @@ namespace UnityEngine
             ignoredLayers.Add((layer2, layer1));
         }
 
-        // The first box that the line meets, passing over a box that holds start.
+        // The first box that the line meets.
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end)
         {
             RaycastHit2D hit = new RaycastHit2D();
             float nearest = 1;
-            foreach (BoxCollider2D box in Live<BoxCollider2D>().Where(b => !Overlap(b.transform.position - (Vector3)start, b.size)))
+            foreach (BoxCollider2D box in Live<BoxCollider2D>().Where(b => queriesStartInColliders || !Overlap(b.transform.position - (Vector3)start, b.size)))
             {
                 float[] x = Slab(start.x, end.x, box.transform.position.x, box.size.x);
                 float[] y = Slab(start.y, end.y, box.transform.position.y, box.size.y);
-                float enter = Math.Max(x[0], y[0]);
-                if (enter >= 0 && enter <= Math.Min(x[1], y[1]) && enter <= nearest)
+                float enter = Math.Max(0, Math.Max(x[0], y[0]));
+                if (enter <= Math.Min(x[1], y[1]) && enter <= nearest)
                 {
                     nearest = enter;
                     hit.collider = box;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: nothing is drawn; the camera, renderers and images hold what they
-// would show. Also attributes.
+// Stand-in for the Unity engine: renderers hold what they would show; attributes.
 using System;
 
 namespace UnityEngine
