@@ -74,7 +74,6 @@ static class Program
     // The menu's buttons; other scenes have none.
     static T Button<T>() where T : Component => Engine.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(b => b) ?? throw new ArgumentException("no button here");
 
-    // The object's world position, its angle about z and what it draws.
     static void Show(GameObject o)
     {
         Image image = o.GetComponent<Image>();
@@ -82,8 +81,8 @@ static class Program
         MeshRenderer background = o.GetComponent<MeshRenderer>();
         Camera camera = o.GetComponent<Camera>();
         Console.WriteLine("{0} ({1:0.##}, {2:0.##}) {3:0.#} deg{4}{5}{6}{7}", o.name, o.transform.position.x, o.transform.position.y, o.transform.rotation.eulerAngles.z,
-            image ? " sprite " + image.sprite.name : "",
-            circle ? string.Format(" circle of {0} points, radius {1:0.##}", circle.positionCount, Vector2.Distance(circle.GetPosition(0), Vector2.zero)) : "",
+            image?.sprite ? " sprite " + image.sprite.name : "",
+            circle?.positionCount > 0 ? string.Format(" circle of {0} points, radius {1:0.##}", circle.positionCount, Vector2.Distance(circle.GetPosition(0), Vector2.zero)) : "",
             background ? string.Format(" texture offset ({0:0.###}, {1:0.###})", background.material.mainTextureOffset.x, background.material.mainTextureOffset.y) : "",
             camera ? " camera size " + camera.orthographicSize : "");
     }
