@@ -1,4 +1,4 @@
-// The start: scene 0, then one command a line from standard input.
+// Loads scene 0, then runs one command a line from standard input.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -8,8 +8,8 @@ using Xunit;
 // The engine's state is static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job, through the example's scenes.
-public class JobTests
+// Each test plays the example's scenes.
+public class GameTests
 {
     static void Load(int scene)
     {
