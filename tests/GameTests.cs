@@ -53,8 +53,8 @@ public class GameTests
             "RoomCorner -1 2 90", "RoomStraight 0 2 270", "RoomStraight 1 2 270", "RoomCorner 2 2 0"
         }, Engine.Objects.Where(o => o.name.StartsWith("Room"))
             .Select(o => o.name + " " + o.transform.position.x + " " + o.transform.position.y + " " + Math.Round(o.transform.rotation.eulerAngles.z)));
-        Assert.Contains(Engine.Objects, o => o.tag == "Room_Node" && Vector2.Distance(o.transform.position, Find("Player").transform.position) < 0.001f);
         Transform player = Find("Player").transform;
+        Assert.Contains(Engine.Objects, o => o.tag == "Room_Node" && Vector2.Distance(o.transform.position, player.position) < 0.001f);
         Vector3 spawnpoint = player.position;
         player.position = Vector2.zero;
         Press(KeyCode.E);
